@@ -1,0 +1,28 @@
+namespace TordeRel
+{
+    using System.Globalization;
+
+    /// <summary>
+    /// Parses with the invariant culture so text like "1.5" reads the same whatever the user's
+    /// regional settings.
+    /// </summary>
+    public static class CultureNeutralParse
+	{
+		private static CultureInfo culture = CultureInfo.InvariantCulture;
+
+		public static float Float(string str)
+		{
+			return float.Parse(str, culture);
+		}
+
+		public static double  Double(string str)
+		{
+			return double.Parse(str, culture);
+		}
+
+		public static int Int(string str)
+		{
+			return int.Parse(str, culture);
+		}
+	}
+}

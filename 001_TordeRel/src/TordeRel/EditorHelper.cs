@@ -1,0 +1,7 @@
+namespace TordeRel
+{
+    public class EditorHelper
+    {
+        
+    }
+}
