@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
 using UnityEngine;
+using UnityEngine.Profiling;
+using Debug = UnityEngine.Debug;
 
 public class TordeRelProfiling
 {
@@ -12,17 +14,20 @@ public class TordeRelProfiling
         {
             if (!_isDiposed) {
                 _isDiposed = true;
+                Profiler.EndSample();
             }
         }
     }
 
     public static EndProfileOnDispose Profile(string profilerName)
     {
+        Profiler.BeginSample(profilerName);
         return default(EndProfileOnDispose);
     }
 
     public static EndProfileOnDispose Profile(string profilerName, UnityEngine.Object target)
     {
+        Profiler.BeginSample(profilerName, target);
         return default(EndProfileOnDispose);
     }
 

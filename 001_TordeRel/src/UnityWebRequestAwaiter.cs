@@ -33,3 +33,11 @@ public class UnityWebRequestAwaiter : INotifyCompletion
         continuation.InvokeNullChecked();
     }
 }
+
+public static class UnityWebRequestAwaiterExtensions
+{
+    public static UnityWebRequestAwaiter GetAwaiter(this UnityWebRequestAsyncOperation asyncOp)
+    {
+        return new UnityWebRequestAwaiter(asyncOp);
+    }
+}

@@ -2,6 +2,7 @@ namespace TordeRel
 {
     using UnityEngine;
     using System.Diagnostics;
+    using Debug = UnityEngine.Debug;
 
     public static class DebugHelper
     {
@@ -60,6 +61,7 @@ namespace TordeRel
                 float angle = i * deltaAngle;
                 verts[i] = center + localXAxis * Mathf.Cos(angle * Mathf.Deg2Rad) * radius + localYAxis * Mathf.Sin(angle * Mathf.Deg2Rad) * radius;
             }
+            DrawLines(color, duration, verts);
         }
 
         [Conditional("UNITY_EDITOR")]
@@ -88,6 +90,7 @@ namespace TordeRel
                 float angle = i * deltaAngle;
                 verts[i] = center + forward * Mathf.Cos(angle * Mathf.Deg2Rad) * radius + right * Mathf.Sin(angle * Mathf.Deg2Rad) * radius;
             }
+            DrawLines(color, duration, verts);
         }
     }
 }

@@ -1,0 +1,9 @@
+using System;
+
+namespace TordeRel
+{
+	public interface IDependencyObject
+	{
+		event Action<IDependencyObject> Changed;
+	}
+}

@@ -1,0 +1,7 @@
+namespace TordeRel
+{
+    public interface IMemberName
+    {
+        string MemberName { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+public enum BridgeLinkType {
+	Road,
+	Wood,
+	Steel,
+	Rope,
+	Cable
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BridgeTooltip : MonoBehaviour {
+	public class Tip {
+	}
+}
