@@ -64,8 +64,8 @@ namespace TordeRel
                 // The prefabs are spawned once per factory, however many times ValidateAll runs.
                 _validated = true;
             }
-            // If only the Transform remains, the GameObject serves no other role and is removed.
-            if (GetComponents(typeof(Component)).Length == 1)
+            // If only the Transform and this factory remain, the GameObject serves no other role and is removed.
+            if (GetComponents(typeof(Component)).Length == 2)
             {
                 Destroy(gameObject);
             }
