@@ -56,15 +56,7 @@ namespace TordeRel.Dependency
 				{
 					var entry = queue.Min;
 					queue.Remove(entry);
-
-					try
-					{
-						entry.Action();
-					}
-					catch (System.Exception e)
-					{
-						Debug.LogError(e);
-					}
+					entry.Action();
 				}
 			}
 		}
