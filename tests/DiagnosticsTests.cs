@@ -34,6 +34,8 @@ public class DiagnosticsTests : SceneTest
         var circle = Drawn();
         Assert.Equal(4, circle.Length);
         Assert.All(circle, l => Assert.Contains("1.00", l));
+        DebugHelper.DrawCircle(default, 0, Vector3.zero, new Vector3(-1, 0, 0), 1, 4);
+        Assert.All(Drawn(), l => Assert.Contains("1.00", l));
     }
 
     [Fact]

@@ -72,9 +72,9 @@ namespace TordeRel
             var verts = new Vector3[segments + 1];
 
             Vector3 xAxis = Vector3.right;
-            // Swaps the reference axis when normal is exactly right, since the cross product would
-            // be zero.
-            if (Vector3.Dot(xAxis, normal) == 1f)
+            // Swaps the reference axis when normal is exactly right or left, since the cross product
+            // would be zero.
+            if (Mathf.Abs(Vector3.Dot(xAxis, normal)) == 1f)
             {
                 xAxis = Vector3.up;
             }
