@@ -30,10 +30,10 @@ public class InstantiateEffect : MonoBehaviour {
 	public void InstatiateNow() {
 		// Calling again replaces the references, so earlier instances are no longer tracked or
 		// cleaned up here.
-		emitter = (GameObject)Instantiate (ParticlePrefab, transform.position, transform.rotation);
+		emitter = Instantiate (ParticlePrefab, transform.position, transform.rotation);
 		emitter.transform.parent = transform;
 
-		emitter2 = (GameObject)Instantiate (ParticlePrefab2, transform.position, transform.rotation);
+		emitter2 = Instantiate (ParticlePrefab2, transform.position, transform.rotation);
 		emitter2.transform.parent = transform;
 	}
 
