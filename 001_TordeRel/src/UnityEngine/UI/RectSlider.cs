@@ -453,7 +453,7 @@ namespace UnityEngine.UI
 
             // The handle's anchoredPosition and the grab offset from pointer down are both removed
             // from the cursor before mapping to values.
-            Vector2 size = m_currentSelectedHandle.anchoredPosition;
+            Vector2 handlePosition = m_currentSelectedHandle.anchoredPosition;
             Rect innerRect = areaRect.rect;
             
             if (m_currentSelectedHandle == m_HandleRect_Left)
@@ -461,28 +461,28 @@ namespace UnityEngine.UI
                 // Edge drags stay inside the area even when unlocked; the setter applies the
                 // remaining limits. Example: area x -50..50, corrected x 0 gives 0.5, i.e. halfway
                 // between minX and maxX.
-                float newVal = (Mathf.Clamp(localCursor.x - size.x - m_pointerDownOffset.x, innerRect.xMin, innerRect.xMax) - innerRect.xMin) / innerRect.width;
+                float newVal = (Mathf.Clamp(localCursor.x - handlePosition.x - m_pointerDownOffset.x, innerRect.xMin, innerRect.xMax) - innerRect.xMin) / innerRect.width;
                 curXMin = Mathf.Lerp(minX, maxX, newVal);
             }
             else if (m_currentSelectedHandle == m_HandleRect_Right)
             {
-                float newVal = (Mathf.Clamp(localCursor.x - size.x - m_pointerDownOffset.x, innerRect.xMin, innerRect.xMax) - innerRect.xMin) / innerRect.width;
+                float newVal = (Mathf.Clamp(localCursor.x - handlePosition.x - m_pointerDownOffset.x, innerRect.xMin, innerRect.xMax) - innerRect.xMin) / innerRect.width;
                 curXMax = Mathf.Lerp(minX, maxX, newVal);
             }
             else if (m_currentSelectedHandle == m_HandleRect_Up)
             {
-                float newVal = (Mathf.Clamp(localCursor.y - size.y - m_pointerDownOffset.y, innerRect.yMin, innerRect.yMax) - innerRect.yMin) / innerRect.height;
+                float newVal = (Mathf.Clamp(localCursor.y - handlePosition.y - m_pointerDownOffset.y, innerRect.yMin, innerRect.yMax) - innerRect.yMin) / innerRect.height;
                 curYMax = Mathf.Lerp(minY, maxY, newVal);
             }
             else if (m_currentSelectedHandle == m_HandleRect_Down)
             {
-                float newVal = (Mathf.Clamp(localCursor.y - size.y - m_pointerDownOffset.y, innerRect.yMin, innerRect.yMax) - innerRect.yMin) / innerRect.height;
+                float newVal = (Mathf.Clamp(localCursor.y - handlePosition.y - m_pointerDownOffset.y, innerRect.yMin, innerRect.yMax) - innerRect.yMin) / innerRect.height;
                 curYMin = Mathf.Lerp(minY, maxY, newVal);
             }
             else if (m_currentSelectedHandle == m_HandleRect_Move)
             {
-                float valX = localCursor.x - size.x - m_pointerDownOffset.x;
-                float valY = localCursor.y - size.y - m_pointerDownOffset.y;
+                float valX = localCursor.x - handlePosition.x - m_pointerDownOffset.x;
+                float valY = localCursor.y - handlePosition.y - m_pointerDownOffset.y;
 
                 if(m_lockContentToRectArea)
                 {
@@ -560,55 +560,49 @@ namespace UnityEngine.UI
             Vector2 cursor = Vector2.zero;
             // Handles are tested in this fixed order. Where they overlap, the earlier one wins:
             // left, right, up, down, move, rotate.
-            var leftContainsPoint = m_HandleRect_Left;
-            var rightContainsPoint = m_HandleRect_Right;            
-            var upContainsPoint = m_HandleRect_Up;
-            var downContainsPoint = m_HandleRect_Down;
-            var moveContainsPoint = m_HandleRect_Move;
-            var rotateContainsPoint = m_HandleRect_Rotate;
             var pos = eventData.position;
-            var cam = eventData.enterEventCamera;
-            var cam2 = eventData.pressEventCamera;
+            var enterCamera = eventData.enterEventCamera;
+            var pressCamera = eventData.pressEventCamera;
 
             // The hit test uses enterEventCamera, while conversion into the handle's space uses
             // pressEventCamera.
-            if (leftContainsPoint != null && RectTransformUtility.RectangleContainsScreenPoint(leftContainsPoint, pos, cam))
+            if (m_HandleRect_Left != null && RectTransformUtility.RectangleContainsScreenPoint(m_HandleRect_Left, pos, enterCamera))
             {
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(leftContainsPoint, pos, cam2, out cursor);
-                m_currentSelectedHandle = leftContainsPoint;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(m_HandleRect_Left, pos, pressCamera, out cursor);
+                m_currentSelectedHandle = m_HandleRect_Left;
             }
-            else if (rightContainsPoint != null && RectTransformUtility.RectangleContainsScreenPoint(rightContainsPoint, pos, cam))
+            else if (m_HandleRect_Right != null && RectTransformUtility.RectangleContainsScreenPoint(m_HandleRect_Right, pos, enterCamera))
             {
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(rightContainsPoint, pos, cam2, out cursor);
-                m_currentSelectedHandle = rightContainsPoint;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(m_HandleRect_Right, pos, pressCamera, out cursor);
+                m_currentSelectedHandle = m_HandleRect_Right;
             }
-            else if (upContainsPoint != null && RectTransformUtility.RectangleContainsScreenPoint(upContainsPoint, pos, cam))
+            else if (m_HandleRect_Up != null && RectTransformUtility.RectangleContainsScreenPoint(m_HandleRect_Up, pos, enterCamera))
             {
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(upContainsPoint, pos, cam2, out cursor);
-                m_currentSelectedHandle = upContainsPoint;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(m_HandleRect_Up, pos, pressCamera, out cursor);
+                m_currentSelectedHandle = m_HandleRect_Up;
             }
-            else if (downContainsPoint != null && RectTransformUtility.RectangleContainsScreenPoint(downContainsPoint, pos, cam))
+            else if (m_HandleRect_Down != null && RectTransformUtility.RectangleContainsScreenPoint(m_HandleRect_Down, pos, enterCamera))
             {
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(downContainsPoint, pos, cam2, out cursor);
-                m_currentSelectedHandle = downContainsPoint;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(m_HandleRect_Down, pos, pressCamera, out cursor);
+                m_currentSelectedHandle = m_HandleRect_Down;
             }
-            else if (moveContainsPoint != null && RectTransformUtility.RectangleContainsScreenPoint(moveContainsPoint, pos, cam))
+            else if (m_HandleRect_Move != null && RectTransformUtility.RectangleContainsScreenPoint(m_HandleRect_Move, pos, enterCamera))
             {
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(moveContainsPoint, pos, cam2, out cursor);
-                m_currentSelectedHandle = moveContainsPoint;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(m_HandleRect_Move, pos, pressCamera, out cursor);
+                m_currentSelectedHandle = m_HandleRect_Move;
                 // Only the move handle announces a start. The other handles have end events only.
                 moveStarted.InvokeNullChecked();
             }
-            else if (rotateContainsPoint != null && RectTransformUtility.RectangleContainsScreenPoint(rotateContainsPoint, pos, cam))
+            else if (m_HandleRect_Rotate != null && RectTransformUtility.RectangleContainsScreenPoint(m_HandleRect_Rotate, pos, enterCamera))
             {
-                RectTransformUtility.ScreenPointToLocalPointInRectangle(rotateContainsPoint, pos, cam2, out cursor);
-                m_currentSelectedHandle = rotateContainsPoint;
+                RectTransformUtility.ScreenPointToLocalPointInRectangle(m_HandleRect_Rotate, pos, pressCamera, out cursor);
+                m_currentSelectedHandle = m_HandleRect_Rotate;
             }
 
             // The grab point inside the handle stays fixed for the whole drag. The value is
             // already applied on press, so it can change before any movement.
             m_pointerDownOffset = cursor;
-            UpdateDrag(eventData, cam2);
+            UpdateDrag(eventData, pressCamera);
         }
 
         public virtual void OnDrag(PointerEventData eventData)
